@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ObjectsController : MonoBehaviour
+{
+    public static ObjectsController Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}
