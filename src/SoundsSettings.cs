@@ -29,22 +29,21 @@ public class SoundsSettings : MonoBehaviour
         if (intSound == 0)
         {
             // A stored 0 means sound on. Any value other than 0 or 1 is written back unchanged.
-            AudioListener.volume = 1;
+            AudioListener.volume = 0;
             intSound = 1;
-            soundText.text = "Sounds Off";
+            soundText.text = "Sounds On";
         }
         else if (intSound == 1)
         {
-            AudioListener.volume = 0;
+            AudioListener.volume = 1;
             intSound = 0;
-            soundText.text = "Sounds On";
+            soundText.text = "Sounds Off";
         }
         PlayerPrefs.SetInt("sound", intSound);
     }
 
     /// <summary>
     /// Unlike Click, this maps every non-zero value to muted and does not flip the stored value.
-    /// Before writing, it inverts its local copy: on becomes 1 and muted becomes 0.
     /// </summary>
     public void Check()
     {
@@ -52,13 +51,11 @@ public class SoundsSettings : MonoBehaviour
         if (intSound == 0)
         {
             AudioListener.volume = 1;
-            intSound = 1;
             soundText.text = "Sounds Off";
         }
         else 
         {
             AudioListener.volume = 0;
-            intSound = 0;
             soundText.text = "Sounds On";
         }
         PlayerPrefs.SetInt("sound", intSound);
