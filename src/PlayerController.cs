@@ -281,7 +281,7 @@ public class PlayerController : MonoBehaviour
         Destroy(player.GetComponent<Rigidbody2D>());
         // The scale shrinks 2 units per second, so a scale of 1 vanishes in about 0.5 s. The
         // result screen opens only after that.
-        while (player.localScale.x>0)
+        while (player.localScale.x!=0)
         {
             player.localScale = Vector3.MoveTowards(player.localScale, new Vector3(0, 0, 0), Time.deltaTime * 2);
             player.Rotate(player.forward*Time.deltaTime*1000);
