@@ -186,7 +186,7 @@ public class PlatformController : MonoBehaviour {
 	void CheckPositionOtherPlat()
 	{
 		Vector2 origin = new Vector2(gameObject.transform.position.x, gameObject.transform.position.y -0.5f);
-		Vector2 direction = new Vector2(gameObject.transform.position.x,gameObject.transform.position.y+0.5f);
+		Vector2 direction = new Vector2(0f, 1f);
 		RaycastHit2D hit =  Physics2D.Raycast(origin,direction);
 		if (hit.collider != null && hit.collider.tag =="Platform") {
 			rnd = Random.Range(0,GameController.Instat.mass.Length);

@@ -154,10 +154,14 @@ public class GameTests : SceneTest
         Assert.InRange(maxX, 2.8f, 2.85f);
     }
 
-    [Fact]
-    public void Platform_met_by_the_ray_moves_to_a_column()
+    [Theory, InlineData(0f), InlineData(1.5f)]
+    public void Platform_met_by_the_ray_moves_to_a_column(float x)
     {
-        StartGame();
+        Launch();
+        Scenes.Game();
+        Scenes.platforms[1].transform.position = new Vector3(x, 1, 0);
+        Scenes.platforms[3].transform.position = new Vector3(x, 3, 0);
+        Scenes.Run(step);
         Assert.Contains(Scenes.platforms[3].transform.position.x, GameController.Instat.mass);
     }
 
