@@ -58,6 +58,5 @@ public class SoundsSettings : MonoBehaviour
             AudioListener.volume = 0;
             soundText.text = "Sounds On";
         }
-        PlayerPrefs.SetInt("sound", intSound);
     }
 }
