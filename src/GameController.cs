@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class GameController : MonoBehaviour
 {
-    public static GameController Instat;
+    public static GameController Instance;
     public float[] mass;
 
     void Awake()
     {
-        Instat = this;
+        Instance = this;
     }
 }

@@ -189,8 +189,8 @@ public class PlatformController : MonoBehaviour {
 		Vector2 direction = new Vector2(0f, 1f);
 		RaycastHit2D hit =  Physics2D.Raycast(origin,direction);
 		if (hit.collider != null && hit.collider.tag =="Platform") {
-			rnd = Random.Range(0,GameController.Instat.mass.Length);
-			hit.collider.gameObject.transform.position = new Vector3 (GameController.Instat.mass[rnd], hit.collider.gameObject.transform.position.y, hit.collider.gameObject.transform.position.z);
+			rnd = Random.Range(0,GameController.Instance.mass.Length);
+			hit.collider.gameObject.transform.position = new Vector3 (GameController.Instance.mass[rnd], hit.collider.gameObject.transform.position.y, hit.collider.gameObject.transform.position.z);
 		}
 	}
 }

@@ -162,7 +162,7 @@ public class GameTests : SceneTest
         Scenes.platforms[1].transform.position = new Vector3(x, 1, 0);
         Scenes.platforms[3].transform.position = new Vector3(x, 3, 0);
         Scenes.Run(step);
-        Assert.Contains(Scenes.platforms[3].transform.position.x, GameController.Instat.mass);
+        Assert.Contains(Scenes.platforms[3].transform.position.x, GameController.Instance.mass);
     }
 
     [Fact]
