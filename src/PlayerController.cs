@@ -33,7 +33,7 @@ public class PlayerController : MonoBehaviour
 	Vector3 start, finish;
 	Time time;
 
-	private float horizantal;
+	private float horizontal;
 
     private bool fire = false;
 
@@ -69,19 +69,19 @@ public class PlayerController : MonoBehaviour
 			
 		}
 
-		horizantal = Input.acceleration.x;
+		horizontal = Input.acceleration.x;
 
 		// Together with the next check this zeroes tilt between -0.05 and 0.05, so a device held
 		// almost flat does not drift the hero.
-		if (horizantal < 0.05f && horizantal > -0.01f)
+		if (horizontal < 0.05f && horizontal > -0.01f)
 		{
-			horizantal = 0;
+			horizontal = 0;
 
 		}
 
-		if (horizantal > -0.05f && horizantal < 0.01f)
+		if (horizontal > -0.05f && horizontal < 0.01f)
 		{
-			horizantal = 0;
+			horizontal = 0;
 		}
 
 
@@ -107,13 +107,13 @@ public class PlayerController : MonoBehaviour
 
 		// Tilt sets the facing after the keys, so a non-zero tilt overrides the key facing in the
 		// same step.
-		if (horizantal < 0)
+		if (horizontal < 0)
 		{
 
 			player.localScale = new Vector3(-1, 1, 1);
 			
 		}
-		else if (horizantal > 0)
+		else if (horizontal > 0)
 		{
 			player.localScale = new Vector3(1, 1, 1);
 		}
@@ -121,7 +121,7 @@ public class PlayerController : MonoBehaviour
 		
 		// The tilt target is tilt * 5 units away and the lerp factor is 3 * deltaTime. A tilt of
 		// 0.3 at a 0.02 s step moves 0.09 units.
-		newPosition = new Vector3(player.transform.position.x + horizantal * 5, player.transform.position.y, player.transform.position.z);
+		newPosition = new Vector3(player.transform.position.x + horizontal * 5, player.transform.position.y, player.transform.position.z);
 
         player.transform.position = Vector3.Lerp(player.transform.position, newPosition, 3 * Time.deltaTime);
 
@@ -268,10 +268,10 @@ public class PlayerController : MonoBehaviour
         // centre.
         player.transform.position = blackhole.position;
         StopAllCoroutines();
-        StartCoroutine(BlackholeGameOverCoutine(blackhole));
+        StartCoroutine(BlackholeGameOverCoroutine(blackhole));
     }
 
-    IEnumerator BlackholeGameOverCoutine(Transform blackhole)
+    IEnumerator BlackholeGameOverCoroutine(Transform blackhole)
     {
         player.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         gameOverBlackHole = true;
