@@ -13,7 +13,7 @@ public class PlatformController : MonoBehaviour {
 	Rigidbody2D rigi;
 	float deltaX, deltaY,jumpPosY,bluePlatY;
 	public int k,num,crashCount;
-	int jumCountInt;
+	int jumpCountInt;
 	public bool jump,entTrigg,bustersCheck,canAdd;
 	bool drope;
 	public Sprite brownCrash;
@@ -47,7 +47,7 @@ public class PlatformController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		CheckControllPlatform (num);
+		CheckControlPlatform (num);
 
 		if (CameraController.Instance.gameOver) {
 			// After game over, platforms below the player are removed.
@@ -84,7 +84,7 @@ public class PlatformController : MonoBehaviour {
 					gameObject.GetComponent<SpriteRenderer>().sprite = brownCrash;
 					// The count rises by 2 on each landing (0, then 2, then 4), so the third
 					// landing is the one that crumbles the platform.
-					if (jumCountInt >= 4) {
+					if (jumpCountInt >= 4) {
 						if (!playSound) {
 							GetComponent<AudioSource>().Play();
 							playSound = true;
@@ -96,7 +96,7 @@ public class PlatformController : MonoBehaviour {
 
 					} else {
 						gameObject.GetComponent<SpriteRenderer> ().sprite = brownCrash;
-						jumCountInt += 2;
+						jumpCountInt += 2;
 					}
 
 				}
@@ -131,7 +131,7 @@ public class PlatformController : MonoBehaviour {
 
 
 
-	void CheckControllPlatform(int num){
+	void CheckControlPlatform(int num){
 		if (num == 0) {
 			
 
